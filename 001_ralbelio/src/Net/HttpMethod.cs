@@ -1,0 +1,8 @@
+namespace ralbelio.Net
+{
+    public enum HttpMethod
+    {
+        GET,
+        POST
+    }
+}
