@@ -1,0 +1,8 @@
+using System.Net;
+
+namespace ralbelio.Net
+{
+    public class WebClientEx : WebClient
+    {
+    }
+}
