@@ -10,7 +10,7 @@ namespace ralbelio.Utils
             byte[] ret = new byte[hex.Length / 2];
             for (int i = 0; i < ret.Length; i++)
             {
-                ret[i] = System.Convert.ToByte(hex.Substring(i * 2, 2), 16);
+                ret[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
             }
             return ret;
         }
