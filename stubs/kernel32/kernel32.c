@@ -141,7 +141,7 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
         if (key_value(ini.lines[i], key, copy, sizeof copy) != NULL)
             replace = i;
     /* a new key goes after the section's last line that is not blank */
-    while (start >= 0 && insert - 1 > start && *trim(strcpy(copy, ini.lines[insert - 1])) == '\0')
+    while (start >= 0 && insert - 1 > start && ini.lines[insert - 1][strspn(ini.lines[insert - 1], " \t")] == '\0')
         insert--;
 
     f = fopen(filePath, "w");
@@ -150,16 +150,14 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
         free_lines(&ini);
         return 0;
     }
-    for (int i = 0; i <= ini.count; i++)
+    for (int i = 0; i < ini.count; i++)
     {
-        if (start >= 0 && replace < 0 && i == insert)
-            fprintf(f, "%s=%s\n", key, val);
-        if (i == ini.count)
-            break;
         if (i == replace)
             fprintf(f, "%s=%s\n", key, val);
         else
             fprintf(f, "%s\n", ini.lines[i]);
+        if (start >= 0 && replace < 0 && i == insert - 1)
+            fprintf(f, "%s=%s\n", key, val);
     }
     if (start < 0)
         fprintf(f, "[%s]\n%s=%s\n", section, key, val);
