@@ -35,7 +35,7 @@ namespace TVHeadendClient
 
             InitializeUI();
 
-            Title = Title + $" (build : {getBuildDateTime().ToString("yyyyMMddhhmmss")})";
+            Title = Title + $" (build : {getBuildDateTime().ToString("yyyyMMddHHmmss")})";
         }
 
         private void InitializeUI()
@@ -75,21 +75,30 @@ namespace TVHeadendClient
                 return;
             }
 
-            var jObj = JObject.Parse(result);
-
-            // The server reply holds an "entries" array; each entry's "val" is the channel name
-            // and "key" is the id used in stream links.
-            var object1 = jObj["entries"];
-            JArray objArray = JArray.Parse(object1.ToString());
-
-            foreach (JToken channelObj in objArray)
+            try
             {
-                var thisObj = (JObject)channelObj;
+                var jObj = JObject.Parse(result);
 
-                ChannelEntity channel = new ChannelEntity();
-                channel.Name = thisObj["val"].ToString();
-                channel.Key = thisObj["key"].ToString();
-                ChannelList.Add(channel);
+                // The server reply holds an "entries" array; each entry's "val" is the channel name
+                // and "key" is the id used in stream links.
+                var object1 = jObj["entries"];
+                JArray objArray = JArray.Parse(object1.ToString());
+
+                foreach (JToken channelObj in objArray)
+                {
+                    var thisObj = (JObject)channelObj;
+
+                    ChannelEntity channel = new ChannelEntity();
+                    channel.Name = thisObj["val"].ToString();
+                    channel.Key = thisObj["key"].ToString();
+                    ChannelList.Add(channel);
+                }
+            }
+            catch(Exception ex)
+            {
+                ChannelList.Clear();
+                MessageBox.Show(ex.Message);
+                return;
             }
 
             // Sorting the list itself sets the M3U file order. The view's sort descriptions below
@@ -141,7 +150,7 @@ namespace TVHeadendClient
 
                     if (authYn)
                     {
-                        text += $"\r\n" + $"http://{UserId}:{Password}@{ServerAddress}:{ServerPort}/stream/channel/{channel.Key}";
+                        text += $"\r\n" + $"http://{Uri.EscapeDataString(UserId)}:{Uri.EscapeDataString(Password)}@{ServerAddress}:{ServerPort}/stream/channel/{channel.Key}";
                     }
                     else
                     {

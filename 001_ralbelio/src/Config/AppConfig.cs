@@ -39,7 +39,7 @@ namespace ralbelio.Config
             }
             catch(Exception ex)
             {
-                return string.Empty;
+                return defaultValue;
             }
         }
     }

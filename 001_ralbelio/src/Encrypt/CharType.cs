@@ -7,6 +7,6 @@ namespace ralbelio.Encrypt
         AlpabetUpper = 0x02,
         Number = 0x04,
         Special = 0x08,
-        All = 0x1E
+        All = 0x0F
     }
 }
