@@ -81,8 +81,8 @@ namespace TVHeadendClient
 
                 // The server reply holds an "entries" array; each entry's "val" is the channel name
                 // and "key" is the id used in stream links.
-                var object1 = jObj["entries"];
-                JArray objArray = JArray.Parse(object1.ToString());
+                var entries = jObj["entries"];
+                JArray objArray = JArray.Parse(entries.ToString());
 
                 foreach (JToken channelObj in objArray)
                 {
@@ -169,24 +169,24 @@ namespace TVHeadendClient
             // Takes the "Version=a.b.c.d" part of the assembly full name and keeps "a.b.c.d". With
             // an auto-incremented version, c is days since 2000-01-01 and d is seconds since
             // midnight divided by two.
-            string valur = Assembly.GetExecutingAssembly().FullName.Split(',')[1].Trim().Split('=')[1];
-            int day = Convert.ToInt32(valur.Split('.')[2]);
+            string version = Assembly.GetExecutingAssembly().FullName.Split(',')[1].Trim().Split('=')[1];
+            int day = Convert.ToInt32(version.Split('.')[2]);
 
             // Example: version 1.0.6500.12345 gives 2000-01-01 plus 6500 days, plus 24690 seconds
             // (6:51:30).
             DateTime buildDateTime = new DateTime(2000, 1, 1);
             buildDateTime = buildDateTime.AddDays(day);
 
-            int seconds = Convert.ToInt32(valur.Split('.')[3]);
+            int seconds = Convert.ToInt32(version.Split('.')[3]);
             seconds *= 2;
             buildDateTime = buildDateTime.AddSeconds(seconds);
 
             // Moves the time forward by the zone's daylight-saving offset when the build date
             // falls inside that period.
-            System.Globalization.DaylightTime deem = TimeZone.CurrentTimeZone.GetDaylightChanges(buildDateTime.Year);
-            if (TimeZone.IsDaylightSavingTime(buildDateTime, deem))
+            System.Globalization.DaylightTime daylightTime = TimeZone.CurrentTimeZone.GetDaylightChanges(buildDateTime.Year);
+            if (TimeZone.IsDaylightSavingTime(buildDateTime, daylightTime))
             {
-                buildDateTime = buildDateTime.Add(deem.Delta);
+                buildDateTime = buildDateTime.Add(daylightTime.Delta);
             }
 
             return buildDateTime;
