@@ -22,10 +22,10 @@ namespace TVHeadendClient
         /// A missing setting becomes an empty string, which then goes straight into every URL built
         /// below.
         /// </summary>
-        string ServerAddress = ralbelio.Config.AppConfig.GetValueAtConfigFile("SERVER", "");
-        string ServerPort = ralbelio.Config.AppConfig.GetValueAtConfigFile("PORT", "");
-        string UserId = ralbelio.Config.AppConfig.GetValueAtConfigFile("USER_ID", "");
-        string Password = ralbelio.Config.AppConfig.GetValueAtConfigFile("PASSWORD", "");
+        string ServerAddress = AppConfig.GetValueAtConfigFile("SERVER", "");
+        string ServerPort = AppConfig.GetValueAtConfigFile("PORT", "");
+        string UserId = AppConfig.GetValueAtConfigFile("USER_ID", "");
+        string Password = AppConfig.GetValueAtConfigFile("PASSWORD", "");
 
         List<ChannelEntity> ChannelList = new List<ChannelEntity>();
 
@@ -105,7 +105,7 @@ namespace TVHeadendClient
             // only change what the ListView shows.
             ChannelList.Sort(ChannelCompare);
 
-            CollectionView itemList = (CollectionView)CollectionViewSource.GetDefaultView(ChannelListView.ItemsSource);
+            ICollectionView itemList = CollectionViewSource.GetDefaultView(ChannelListView.ItemsSource);
 
             // The view sorts by name, and by key when names are equal.
             itemList.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
@@ -129,9 +129,9 @@ namespace TVHeadendClient
 
             // Yes puts the user id and password into every stream link in the file as
             // user:password@host.
-            var authYn = MessageBox.Show("아이디/패스워드를 포함하시겠습니까?", "확인", System.Windows.MessageBoxButton.YesNo) == MessageBoxResult.Yes;
+            var authYn = MessageBox.Show("아이디/패스워드를 포함하시겠습니까?", "확인", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
 
-            Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
+            SaveFileDialog dlg = new SaveFileDialog();
             dlg.FileName = "iptv";
             dlg.DefaultExt = ".m3u";
             dlg.Filter = "Playlist (.m3u)|*.m3u";
