@@ -15,10 +15,10 @@ namespace ralbelio.Config
         }
         private static String GetDeviceID()
         {
-            String boardID = SystemUtils.GetCPUID();
+            String cpuID = SystemUtils.GetCPUID();
             String mediaID = SystemUtils.GetMediaSerialNo();
 
-            return MD5Encrypt.Convert(boardID + "|" + mediaID).ToUpper();
+            return MD5Encrypt.Convert(cpuID + "|" + mediaID).ToUpper();
         }
         public static readonly String APP_PATH = GetAppPath();
         public static readonly String DEVICE_ID = GetDeviceID();
@@ -34,10 +34,10 @@ namespace ralbelio.Config
                 else
                 {
 
-                    return ConfigurationManager.AppSettings[key].ToString();
+                    return ConfigurationManager.AppSettings[key];
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 return defaultValue;
             }
