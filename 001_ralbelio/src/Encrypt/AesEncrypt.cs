@@ -105,7 +105,7 @@ namespace ralbelio.Encrypt
 
         public string Decrypt(string value)
         {
-            byte[] temp = null;
+            byte[] decrypted = null;
 
             if (string.IsNullOrEmpty(value) || value.Trim().Length == 0)
             {
@@ -113,16 +113,16 @@ namespace ralbelio.Encrypt
             }
             try
             {
-                temp = new byte[0];
+                decrypted = new byte[0];
                 ICryptoTransform ict = rijndael.CreateDecryptor();
                 byte[] ar = Convert.FromBase64String(value);
-                temp = ict.TransformFinalBlock(ar, 0, ar.Length);
+                decrypted = ict.TransformFinalBlock(ar, 0, ar.Length);
             }
             catch
             {
                 throw new ArgumentException("text is not a valid String!(Decrypt)", "text");
             }
-            return utf8Encoding.GetString(temp);
+            return utf8Encoding.GetString(decrypted);
         }
         internal string getEncryptAES256(string input)
         {

@@ -6,7 +6,7 @@ namespace ralbelio.Encrypt
 {
     public class RandomString
     {
-        private RandomNumberGenerator nrandom = new RNGCryptoServiceProvider();
+        private RandomNumberGenerator random = new RNGCryptoServiceProvider();
         public String[] Strings {  get; set; }
 
         public RandomString() { }
@@ -23,7 +23,7 @@ namespace ralbelio.Encrypt
         private int NextIndex(int max)
         {
             byte[] buffer = new byte[4];
-            nrandom.GetBytes(buffer);
+            random.GetBytes(buffer);
             return (int)(BitConverter.ToUInt32(buffer, 0) % (uint)max);
         }
     }
