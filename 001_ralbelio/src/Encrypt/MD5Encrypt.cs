@@ -9,7 +9,7 @@ namespace ralbelio.Encrypt
     {
         public static String Convert(String password)
         {
-            return Convert(System.Text.Encoding.Default.GetBytes(password));
+            return Convert(Encoding.Default.GetBytes(password));
         }
         public static String Convert(byte[] password)
         {
@@ -43,7 +43,7 @@ namespace ralbelio.Encrypt
             BinaryReader br = null;
             try
             {
-                fs = new FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 br = new BinaryReader(fs);
                 if (startPosition > 0)
                     br.ReadBytes(startPosition -  1);
